@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// This component has no members or behaviour of its own.
+/// </summary>
+public class DisableObjectNotFullVersion : MonoBehaviour
+{
+
+}

@@ -1,0 +1,4 @@
+using UnityEngine;
+
+public class Make7_BasePopup : BasePopup {
+}
