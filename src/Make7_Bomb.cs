@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using NSNumber;
 using UnityEngine.UI;
 
 public class Make7_Bomb : MonoBehaviour

@@ -40,7 +40,7 @@ public class Make7_EffectManager : MonoBehaviour
 		Make7_CellEffect cellEffect = CreateCellEffect();
 		// Outside Classic mode the effect is scaled to 0.8, set before UpdateData so it applies
 		// for the whole flight.
-		if(Make7_GameManager.Instance.CurrentMode.Id != Make7_GameMode.ModeId.Classic) cellEffect.transform.localScale = new Vector3(0.8f, 0.8f, 1f);
+		if(Make7_GameManager.Instance.CurrentMode.Id != Make7_GameMode.Make7_GameModeId.Classic) cellEffect.transform.localScale = new Vector3(0.8f, 0.8f, 1f);
 		cellEffect.UpdateData(color, position, toPosition, delay, root);
 	}
 

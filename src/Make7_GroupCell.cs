@@ -174,6 +174,7 @@ public class Make7_GroupCell : MonoBehaviour, IBeginDragHandler, IDragHandler, I
         // Raises the piece above the touch point so the finger does not hide it.
         position.y += 120f;
         transform.DOLocalMove(position, 0.3f);
+        OnDrag();
     }
 
     public void OnEndDrag(PointerEventData eventData)

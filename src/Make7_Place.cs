@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using NSNumber;
 using UnityEngine.UI;
 
 [ExecuteInEditMode]
