@@ -282,8 +282,8 @@ public class EnhancedScroll : MonoBehaviour,
         Rect item = _listSizes[index];
         // Content at -offset puts the item's centre in the middle of the viewport. Horizontally,
         // an item spanning 300..400 in a 400-wide viewport gives offset 150, so content x becomes
-        // -150.
-        float offset = _scrollRect.vertical ? item.center.y - _viewOffset.height / 2 : item.center.x - _viewOffset.width / 2;
+        // -150. Vertically the content moves up to show lower items, so the sign is turned.
+        float offset = _scrollRect.vertical ? _viewOffset.height / 2 - item.center.y : item.center.x - _viewOffset.width / 2;
         float pos = ContentPosition;
         _scrollRect.StopMovement();
         OnCenterItem(index % _numberItem);

@@ -1,6 +1,4 @@
 // Stand-in for Unity's UnityEngine.Component and UnityEngine.Behaviour (engine): attachment to a GameObject, enabled flag.
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -41,11 +39,6 @@ namespace UnityEngine
             return _gameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return _gameObject.GetComponent(type);
-        }
-
         public T[] GetComponents<T>()
         {
             return _gameObject.GetComponents<T>();
@@ -78,11 +71,6 @@ namespace UnityEngine
                 m_Enabled = value;
                 Lifecycle.RefreshBehaviour(this);
             }
-        }
-
-        public bool isActiveAndEnabled
-        {
-            get { return m_Enabled && (object)_gameObject != null && _gameObject.activeInHierarchy; }
         }
     }
 }

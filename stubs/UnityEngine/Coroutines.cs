@@ -69,7 +69,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            foreach (Coroutine c in s_running) c._done = true;
+            foreach (Coroutine c in s_running) Finish(c);
             s_running = new List<Coroutine>();
             s_endOfFrame = new List<Coroutine>();
         }
@@ -79,6 +79,7 @@ namespace UnityEngine
             Coroutine c = new Coroutine();
             c._owner = owner;
             c._stack.Add(routine);
+            owner._coroutines++;
             s_running.Add(c);
             Advance(c);
             return c;
@@ -87,6 +88,7 @@ namespace UnityEngine
         // Stops every coroutine of a behaviour (its object was deactivated or destroyed).
         internal static void StopAll(MonoBehaviour owner)
         {
+            if (owner._coroutines == 0) return;
             foreach (Coroutine c in s_running)
             {
                 if (!c._done && ReferenceEquals(c._owner, owner)) Finish(c);
@@ -95,6 +97,8 @@ namespace UnityEngine
 
         private static void Finish(Coroutine c)
         {
+            if (c._done) return;
+            c._owner._coroutines--;
             c._done = true;
             c._stack.Clear();
             c._async = null;
@@ -135,6 +139,18 @@ namespace UnityEngine
                 if (c._done) continue;
                 if (!OwnerAlive(c)) { Finish(c); continue; }
                 if (Ready(c, frame, time)) Advance(c);
+            }
+            // Coroutines waiting on one that finished during this pass resume in the same frame.
+            for (bool again = true; again;)
+            {
+                again = false;
+                foreach (Coroutine c in s_running.ToArray())
+                {
+                    if (c._done || c._wait != Coroutine.WaitKind.Routine || !Ready(c, frame, time)) continue;
+                    if (!OwnerAlive(c)) { Finish(c); continue; }
+                    Advance(c);
+                    again = true;
+                }
             }
             s_running.RemoveAll(c => c._done);
         }

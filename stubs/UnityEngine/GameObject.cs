@@ -36,11 +36,6 @@ namespace UnityEngine
             get { return _transform; }
         }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public bool activeSelf
         {
             get { return _activeSelf; }
@@ -78,15 +73,6 @@ namespace UnityEngine
             if (componentType == null || !typeof(Component).IsAssignableFrom(componentType) || componentType.IsAbstract)
                 throw new ArgumentException("AddComponent: " + componentType + " is not a concrete Component type");
             if (_destroyed) return null;
-
-            foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-            {
-                foreach (Type need in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                {
-                    if (need != null && need != componentType && GetComponent(need) == null)
-                        AddComponent(need);
-                }
-            }
 
             Component c = AddComponentRaw(componentType);
             if (c is Behaviour b) Lifecycle.BehaviourAdded(b);
@@ -152,15 +138,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in _components)
-            {
-                if (!c._destroyed && type.IsInstanceOfType(c)) return c;
-            }
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
@@ -172,7 +149,7 @@ namespace UnityEngine
         }
 
         // This object and its descendants, depth first; inactive objects (and what is under them) only when asked.
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        internal T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             List<T> list = new List<T>();
             if (includeInactive || activeInHierarchy) CollectInChildren(this, includeInactive, list);

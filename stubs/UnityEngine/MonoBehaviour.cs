@@ -5,6 +5,9 @@ namespace UnityEngine
 {
     public class MonoBehaviour : Behaviour
     {
+        // Number of this behaviour's coroutines still running.
+        internal int _coroutines;
+
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (routine == null)

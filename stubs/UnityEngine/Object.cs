@@ -81,12 +81,6 @@ namespace UnityEngine
             Lifecycle.QueueDestroy(obj, t);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if ((object)obj == null || obj._destroyed) return;
-            Lifecycle.DestroyNow(obj);
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject;

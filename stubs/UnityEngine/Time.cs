@@ -18,11 +18,6 @@ namespace UnityEngine
             get { return s_deltaTime; }
         }
 
-        public static float unscaledDeltaTime
-        {
-            get { return s_deltaTime; }
-        }
-
         internal static int frameCount
         {
             get { return s_frameCount; }

@@ -18,17 +18,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return _parent; }
-            set { SetParent(value, true); }
-        }
-
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while ((object)t._parent != null) t = t._parent;
-                return t;
-            }
         }
 
         public int childCount

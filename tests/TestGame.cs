@@ -1,0 +1,140 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in and the game's singletons are static, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game as the example program does, from empty saved data, and drives it with the
+/// program's own commands.
+/// </summary>
+public class TestGame
+{
+    public readonly Host Host = new Host();
+    public readonly string DataFolder;
+
+    /// <summary>
+    /// A fresh data folder, a reset engine and fresh game singletons, then the Loading scene runs
+    /// until Home is up. A seed makes the pieces known.
+    /// </summary>
+    public TestGame(int seed = 1, bool toHome = true)
+    {
+        DataFolder = Path.Combine(Path.GetTempPath(), "make7-test-" + Guid.NewGuid().ToString("N"));
+        Environment.SetEnvironmentVariable("MAKE7_DATA", DataFolder);
+        Engine.Reset();
+        ResetStatics();
+        UnityEngine.Random.InitState(seed);
+        Host.Start();
+        if (toHome) Host.Wait(5f);
+    }
+
+    public string Run(string line)
+    {
+        return Host.Run(line);
+    }
+
+    public string Scene
+    {
+        get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; }
+    }
+
+    public bool IsOpen(string popupName)
+    {
+        return Host.Show().Contains("popups: ") && Line("popups: ").Contains(popupName);
+    }
+
+    /// <summary>
+    /// The line of the screen text that starts with the given words, or "".
+    /// </summary>
+    public string Line(string start)
+    {
+        foreach (string line in Host.Show().Split('\n'))
+        {
+            if (line.TrimStart().StartsWith(start)) return line.Trim();
+        }
+        return "";
+    }
+
+    public int Value(int x, int y)
+    {
+        return Make7_Game.Instance.Matrix.GetValue(new Make7_Matrix.PointMatrix(x, y));
+    }
+
+    /// <summary>
+    /// Sets a field of the game's own code by name, as a saved scene or a caller would.
+    /// </summary>
+    public static void SetField(object target, string name, object value)
+    {
+        Type type = target as Type ?? target.GetType();
+        for (; type != null; type = type.BaseType)
+        {
+            FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+            if (field != null)
+            {
+                field.SetValue(field.IsStatic ? null : target, value);
+                return;
+            }
+        }
+        throw new MissingFieldException(name);
+    }
+
+    public static object GetField(object target, string name)
+    {
+        for (Type type = target.GetType(); type != null; type = type.BaseType)
+        {
+            FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (field != null) return field.GetValue(target);
+        }
+        throw new MissingFieldException(name);
+    }
+
+    /// <summary>
+    /// What a new process would have: the static events cleared and the data singletons made again
+    /// from the saved data.
+    /// </summary>
+    private static void ResetStatics()
+    {
+        foreach (Type type in typeof(Make7_Game).Assembly.GetTypes())
+        {
+            if (type.Namespace != null || type.ContainsGenericParameters) continue;
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (field.IsLiteral || field.IsInitOnly) continue;
+                if (typeof(Delegate).IsAssignableFrom(field.FieldType) || typeof(UnityEngine.Object).IsAssignableFrom(field.FieldType))
+                {
+                    field.SetValue(null, null);
+                }
+            }
+        }
+        SetField(typeof(Make7_Model), "_instance", null);
+        BaseModel.ParentInstance = null;
+        CoinManager.Instance = new CoinManager();
+        LevelMananger.Instance = new LevelMananger();
+        Make7_GameManager.Instance = new Make7_GameManager();
+    }
+
+    /// <summary>
+    /// Runs the example program as its own process over a data folder, with the given commands as
+    /// its input, and returns what it printed.
+    /// </summary>
+    public static string RunProgram(string dataFolder, string input)
+    {
+        string program = Path.Combine(AppContext.BaseDirectory, "Make7.Example.dll");
+        ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + program + "\"");
+        start.RedirectStandardInput = true;
+        start.RedirectStandardOutput = true;
+        start.Environment["MAKE7_DATA"] = dataFolder;
+        using (Process process = Process.Start(start))
+        {
+            process.StandardInput.Write(input);
+            process.StandardInput.Close();
+            string output = process.StandardOutput.ReadToEnd();
+            process.WaitForExit();
+            return output;
+        }
+    }
+}
