@@ -25,7 +25,8 @@ public class Host
     private const float DragLift = 120f;
 
     /// <summary>
-    /// Registers the scenes and loads the first one, as the player does when the app opens.
+    /// Registers the scenes and loads the first one, as the player does when the app opens. To
+    /// start again in the same process, call Engine.Reset() first.
     /// </summary>
     public void Start()
     {

@@ -30,8 +30,7 @@ public static class Scenes
 
     private static void Loading()
     {
-        Camera camera;
-        Transform canvas = Canvas("LoadingCanvas", out camera);
+        Transform canvas = Canvas("LoadingCanvas");
         Text("LoadingText", canvas, "Loading...");
         Image bar = Image("LoadingBar", canvas, 0, -100, 600, 40);
         Set(new GameObject("LoadingScene").AddComponent<LoadingScene>(), "_sceneName", Make7_SceneName.Home, "_PercentImage", bar);
@@ -79,9 +78,7 @@ public static class Scenes
 
     private static BasePopup OptionPopup()
     {
-        Transform panel;
-        Text title;
-        Make7_OptionPopup popup = Popup<Make7_OptionPopup>("OptionPopup", "Options", out panel, out title);
+        Make7_OptionPopup popup = Popup<Make7_OptionPopup>("OptionPopup", "Options", out Transform panel, out _);
         Button more = Button("OptionMoreButton", panel, "More games", 0, -200);
         Set(more.gameObject.AddComponent<PublisherButton>(), "_button", more);
         Set(popup,
@@ -95,9 +92,7 @@ public static class Scenes
 
     private static BasePopup ConfirmPopup()
     {
-        Transform panel;
-        Text title;
-        ConfirmPopup popup = Popup<ConfirmPopup>("ConfirmPopup", "", out panel, out title);
+        ConfirmPopup popup = Popup<ConfirmPopup>("ConfirmPopup", "", out Transform panel, out Text title);
         Set(popup,
             "_titleText", title,
             "_contentText", Text("ConfirmContent", panel, "", 0, 100, 800, 200),
@@ -108,9 +103,7 @@ public static class Scenes
 
     private static BasePopup MessagePopup()
     {
-        Transform panel;
-        Text title;
-        MessagePopup popup = Popup<MessagePopup>("MessagePopup", "", out panel, out title);
+        MessagePopup popup = Popup<MessagePopup>("MessagePopup", "", out Transform panel, out Text title);
         Set(popup,
             "_titleText", title,
             "_contentText", Text("MessageContent", panel, "", 0, 100, 800, 200),
@@ -120,9 +113,7 @@ public static class Scenes
 
     private static BasePopup ShopPopup()
     {
-        Transform panel;
-        Text title;
-        Make7_ShopPopup popup = Popup<Make7_ShopPopup>("ShopPopup", "Shop", out panel, out title);
+        Make7_ShopPopup popup = Popup<Make7_ShopPopup>("ShopPopup", "Shop", out Transform panel, out _);
         CoinPack(panel, 100, 250);
         CoinPack(panel, 500, 100);
         GameObject removeAds = UI("RemoveAdsItem", panel, 0, -50, 800, 120);
@@ -156,9 +147,7 @@ public static class Scenes
 
     private static BasePopup NoCoinPopup()
     {
-        Transform panel;
-        Text title;
-        NoCoinPopup popup = Popup<NoCoinPopup>("NoCoinPopup", "Not enough coins", out panel, out title);
+        NoCoinPopup popup = Popup<NoCoinPopup>("NoCoinPopup", "Not enough coins", out Transform panel, out _);
         Set(popup,
             "_gotoShopButton", Button("GoToShopButton", panel, "Shop", -200, -300),
             "_closeButton", Button("NoCoinCloseButton", panel, "Close", 200, -300));
@@ -167,9 +156,7 @@ public static class Scenes
 
     private static BasePopup RatingPopup()
     {
-        Transform panel;
-        Text title;
-        RatingPopup popup = Popup<RatingPopup>("RatingPopup", "Do you like Make 7? Rate it!", out panel, out title);
+        RatingPopup popup = Popup<RatingPopup>("RatingPopup", "Do you like Make 7? Rate it!", out Transform panel, out _);
         Set(popup,
             "_yesButton", Button("RateYesButton", panel, "Rate", -200, -300),
             "_noButton", Button("RateNoButton", panel, "Later", 200, -300));
@@ -178,9 +165,7 @@ public static class Scenes
 
     private static BasePopup EndGamePopup()
     {
-        Transform panel;
-        Text title;
-        Make7_EndGamePopup popup = Popup<Make7_EndGamePopup>("EndGamePopup", "Game over", out panel, out title);
+        Make7_EndGamePopup popup = Popup<Make7_EndGamePopup>("EndGamePopup", "Game over", out Transform panel, out _);
         Text doubled = Text("DoubleCoinsMark", panel, "x2", 300, -50);
         Set(popup,
             "_modeText", Text("EndModeText", panel, "", 0, 300),
@@ -196,18 +181,14 @@ public static class Scenes
 
     private static BasePopup GetCoinPopup()
     {
-        Transform panel;
-        Text title;
-        Make7_GetCoinPopup popup = Popup<Make7_GetCoinPopup>("GetCoinPopup", "You got coins", out panel, out title);
+        Make7_GetCoinPopup popup = Popup<Make7_GetCoinPopup>("GetCoinPopup", "You got coins", out Transform panel, out _);
         Set(popup, "_valueBox", ValueBox("GetCoinText", panel, 0, 0, "+{0}"));
         return popup;
     }
 
     private static BasePopup ExitPopup()
     {
-        Transform panel;
-        Text title;
-        Make7_ExitPopup popup = Popup<Make7_ExitPopup>("ExitPopup", "Quit the game?", out panel, out title);
+        Make7_ExitPopup popup = Popup<Make7_ExitPopup>("ExitPopup", "Quit the game?", out Transform panel, out _);
         Button quit = Button("QuitButton", panel, "Quit", -200, -300);
         Set(quit.gameObject.AddComponent<QuitAppButton>(), "_button", quit);
         Set(popup, "_closeButton", Button("ExitCloseButton", panel, "Back", 200, -300));
@@ -218,8 +199,7 @@ public static class Scenes
 
     private static void Home()
     {
-        Camera camera;
-        Transform canvas = Canvas("HomeCanvas", out camera);
+        Transform canvas = Canvas("HomeCanvas");
         Transform area = Stretched("SafeArea", canvas).transform;
         Set(area.gameObject.AddComponent<ChangeRectBanner>(), "_canvas", canvas.GetComponent<Canvas>());
 
@@ -271,8 +251,7 @@ public static class Scenes
 
     private static void Level()
     {
-        Camera camera;
-        Transform canvas = Canvas("LevelCanvas", out camera);
+        Transform canvas = Canvas("LevelCanvas");
         Text("LevelTitleText", canvas, "Select a mode", 0, 800);
         Transform content = UI("Content", canvas, 0, 0, 900, 1400).transform;
         GameObject rate = UI("RateGift", content, 0, -500, 800, 200);
@@ -316,8 +295,7 @@ public static class Scenes
     /// </summary>
     private static void Game(int width, int height)
     {
-        Camera camera;
-        Transform canvas = Canvas("GameCanvas", out camera);
+        Transform canvas = Canvas("GameCanvas");
 
         GameObject board = UI("Board", canvas, 0, 50, 800, 800);
         List<Make7_Place> places = new List<Make7_Place>();

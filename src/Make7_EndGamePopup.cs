@@ -64,6 +64,7 @@ public class Make7_EndGamePopup : Make7_BasePopup {
     }
 
     private void OnClickHomeButtonHandler() {
+        HidePopupSelf();
         Make7_GameManager.Instance.OutGame();
         if (Make7_Model.Instance.IsShowAds()) {
             AdmobInterstitialHelper.Instance.Show();
@@ -75,6 +76,7 @@ public class Make7_EndGamePopup : Make7_BasePopup {
             PopupManager.Instance.ShowPopup("RatingPopup", null, 0f);
         }
         else {
+            HidePopupSelf();
             Make7_GameManager.Instance.ResetGame();
             if (Make7_Model.Instance.IsShowAds()) {
                 AdmobInterstitialHelper.Instance.Show();
