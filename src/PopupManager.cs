@@ -162,7 +162,7 @@ public class PopupManager : MonoBehaviour
                 case ActionPopupType.Hide:
                     // A hide for a popup that was shown but not yet created is dropped, because
                     // its instance is not in _activePopup yet.
-                    if (_activePopupNames.Contains(act.PopupName))
+                    if (_activePopup.ContainsKey(act.PopupName))
                     {
                         _activePopupNames.Remove(act.PopupName);
                         var popup = _activePopup[act.PopupName];

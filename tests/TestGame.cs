@@ -137,4 +137,95 @@ public class TestGame
             return output;
         }
     }
+
+    /// <summary>
+    /// Closes the game and starts it again over the same data folder, as a new process would (a
+    /// reset engine and fresh statics), until Home is up. Returns what the start printed.
+    /// </summary>
+    public string Restart()
+    {
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            Environment.SetEnvironmentVariable("MAKE7_DATA", DataFolder);
+            Engine.Reset();
+            ResetStatics();
+            Host.Start();
+            Host.Wait(5f);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
+    }
+
+    /// <summary>
+    /// The values of the piece on offer, as the screen lists them.
+    /// </summary>
+    public int[] Piece()
+    {
+        string line = Line("piece:");
+        return Array.ConvertAll(line.Substring(6, line.IndexOf('(') - 6).Trim().Split(' '), int.Parse);
+    }
+
+    /// <summary>
+    /// From Home, with the tutorial done and every mode unlocked, plays the mode from the level list.
+    /// </summary>
+    public void Play(Make7_GameMode.Make7_GameModeId mode)
+    {
+        Make7_Model.Instance.SetShowTutorial();
+        LevelMananger.Instance.UnLock(1);
+        LevelMananger.Instance.UnLock(2);
+        Run("click PlayButton");
+        Run("click PlayModeButton#" + ((int) mode + 1));
+    }
+
+    /// <summary>
+    /// Puts a tile on an empty board slot, as the game puts its tutorial tiles.
+    /// </summary>
+    public static void SetTile(int x, int y, int value)
+    {
+        Make7_Matrix.PointMatrix point = new Make7_Matrix.PointMatrix(x, y);
+        Make7_Game.Instance.Matrix.AddValue(point, value);
+        Make7_GroupView.Instance.AddCell(Make7_GroupView.Instance.FindPlaceByPoint(point), value);
+    }
+
+    /// <summary>
+    /// The first empty slot where the piece on offer would touch no tile.
+    /// </summary>
+    public Make7_Matrix.PointMatrix ApartSpot()
+    {
+        Make7_Matrix matrix = Make7_Game.Instance.Matrix;
+        int tiles = Piece().Length;
+        return matrix.FindAllEmpty().Find(p =>
+        {
+            for (int i = 0; i < tiles; i++)
+            {
+                Make7_Matrix.PointMatrix slot = new Make7_Matrix.PointMatrix(p.x + i, p.y);
+                if (!matrix.EmptyCell(slot) || matrix.FindRound(slot).Exists(n => matrix.ValidCell(n) && !matrix.EmptyCell(n))) return false;
+            }
+            return true;
+        });
+    }
+
+    /// <summary>
+    /// Places the piece on offer where it touches no tile; with fill, every other empty slot is
+    /// first filled with 4, 5 and 6, no two neighbours equal (a three-colouring of the hex grid),
+    /// so the board is full and the game ends. Returns what the drop printed.
+    /// </summary>
+    public string PlaceApart(bool fill = false)
+    {
+        Make7_Matrix.PointMatrix spot = ApartSpot();
+        int tiles = Piece().Length;
+        foreach (Make7_Matrix.PointMatrix p in Make7_Game.Instance.Matrix.FindAllEmpty())
+        {
+            if (!fill || (p.y == spot.y && p.x >= spot.x && p.x < spot.x + tiles)) continue;
+            int q = p.x - (p.y - (p.y & 1)) / 2;
+            SetTile(p.x, p.y, 4 + ((q - p.y) % 3 + 3) % 3);
+        }
+        return Run("place " + spot.x + " " + spot.y);
+    }
 }
