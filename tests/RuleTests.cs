@@ -24,7 +24,8 @@ public class RuleTests
     }
 
     /// <summary>
-    /// A merged tile that makes a new group merges again (a combo); two equal tiles stay.
+    /// A 2 dropped beside two 2s makes a 3 that merges again with two 3s (combo 2) into a 4;
+    /// the 4 beside it stays, as two equal tiles do not merge.
     /// </summary>
     [Fact]
     public void MergesChainIntoACombo()
@@ -46,29 +47,40 @@ public class RuleTests
     }
 
     /// <summary>
-    /// A 2 dropped among pairs of 2 to 7 merges up to a 7; three 7s explode and take every tile
-    /// next to them, but not one further away.
+    /// A 2 dropped among pairs of 2 to 6 merges up to a 7. With two 7s beside it, the three 7s
+    /// explode and take every tile next to them, but not one further away; with one, two 7s stay.
     /// </summary>
-    [Fact]
-    public void ThreeSevensExplodeWithTheirNeighbours()
+    [Theory]
+    [InlineData(2)]
+    [InlineData(1)]
+    public void ThreeSevensExplodeWithTheirNeighbours(int sevens)
     {
         TestGame game = new TestGame(1);
         game.Play(Bigger);
         Assert.Equal(new[] { 2 }, game.Piece());
-        Point t = new Point(3, 3), last = t;
+        Point t = new Point(3, 3), seven = t, last = t;
         for (int d = 0; d < 6; d++)
         {
-            Point n = Matrix.FindRound(t)[d];
-            last = Matrix.FindRound(n)[d];
-            Set(n, 2 + d);
-            Set(last, 2 + d);
+            seven = Matrix.FindRound(t)[d];
+            last = Matrix.FindRound(seven)[d];
+            Set(seven, 2 + d);
+            if (d < 5 || sevens == 2) Set(last, 2 + d);
         }
         Point beside = Matrix.FindRound(last)[5], apart = new Point(0, 3);
         Set(beside, 1);
         Set(apart, 1);
         game.Run("place 3 3");
-        Assert.True(Point.Equals(apart, Assert.Single(Matrix.FindAllNotEmpty())));
-        Assert.Equal("ScoreText: Score " + (2 * (2 + 3 + 4 + 5 + 6) + 3 * 7 + 1), game.Line("ScoreText:"));
+        int merged = 2 * (2 + 3 + 4 + 5 + 6);
+        if (sevens == 2)
+        {
+            Assert.True(Point.Equals(apart, Assert.Single(Matrix.FindAllNotEmpty())));
+            Assert.Equal("ScoreText: Score " + (merged + 3 * 7 + 1), game.Line("ScoreText:"));
+        }
+        else
+        {
+            Assert.Equal(new[] { 7, 7, 1 }, new[] { game.Value(t.x, t.y), game.Value(seven.x, seven.y), game.Value(beside.x, beside.y) });
+            Assert.Equal("ScoreText: Score " + merged, game.Line("ScoreText:"));
+        }
     }
 
     /// <summary>
@@ -112,6 +124,24 @@ public class RuleTests
         }
         Assert.Empty(Bombs());
         Assert.Equal(0, game.Value(bomb.x, bomb.y));
+    }
+
+    /// <summary>
+    /// A tap turns a two-tile piece 60 degrees at a time, so its second tile lands on the next
+    /// neighbour round; a drop that would put a tile off the board goes back.
+    /// </summary>
+    [Fact]
+    public void ATapTurnsATwoTilePiece()
+    {
+        TestGame game = new TestGame(2);
+        game.Play(Classic);
+        int[] piece = game.Piece();
+        Assert.Equal(2, piece.Length);
+        Assert.Contains("went back", game.Run("place 3 3"));
+        game.Run("tap Piece");
+        Assert.Contains("turned 60 degrees", game.Line("piece:"));
+        game.Run("place 1 3");
+        Assert.Equal(new[] { piece[0], piece[1] }, new[] { game.Value(1, 3), game.Value(2, 2) });
     }
 
     /// <summary>

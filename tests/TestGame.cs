@@ -196,7 +196,7 @@ public class TestGame
     /// <summary>
     /// The first empty slot where the piece on offer would touch no tile.
     /// </summary>
-    public Make7_Matrix.PointMatrix ApartSpot()
+    private Make7_Matrix.PointMatrix ApartSpot()
     {
         Make7_Matrix matrix = Make7_Game.Instance.Matrix;
         int tiles = Piece().Length;
