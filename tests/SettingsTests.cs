@@ -17,20 +17,14 @@ public class SettingsTests
         Assert.Empty(NotificationManager.Scheduled);
         Assert.Equal("MessageContent: Notification is turn off.", game.Line("MessageContent:"));
 
-        string start = game.Restart();
-        Assert.DoesNotContain("[notification] in", start);
-        Assert.False(GameSound.GetSoundVolume());
-        Assert.Equal("SoundOffText: off", game.Line("SoundOffText:"));
-        Assert.Equal("NotificationOffText: off", game.Line("NotificationOffText:"));
-
-        // Back on: the notifications are pushed again, and on is saved too.
-        game.Run("click SoundButton");
-        game.Run("click NotificationButton");
-        Assert.Equal(4, NotificationManager.Scheduled.Count);
-        game.Restart();
-        Assert.True(GameSound.GetSoundVolume());
-        Assert.Equal("", game.Line("SoundOffText:"));
-        Assert.Equal("", game.Line("NotificationOffText:"));
-        Assert.Equal(4, NotificationManager.Scheduled.Count);
+        // The example program, started again over the same data, finds both off and schedules
+        // nothing; turned on there, both are on at the next start.
+        string second = TestGame.RunProgram(game.DataFolder, "wait 3\nshow\nclick SoundButton\nclick NotificationButton\n");
+        Assert.DoesNotContain("[notification] in", second.Substring(0, second.IndexOf("scene:")));
+        Assert.Contains("SoundOffText: off", second);
+        Assert.Contains("NotificationOffText: off", second);
+        string third = TestGame.RunProgram(game.DataFolder, "wait 3\nshow\n");
+        Assert.Contains("[notification] in 4.00:00:00", third);
+        Assert.DoesNotContain("OffText: off", third);
     }
 }
