@@ -59,7 +59,7 @@ public class HomeTests
         Assert.True(GooglePlayHelper.IsAuthenticated);
         Assert.Contains("[social] leaderboards: none", game.Run("click LeaderboardButton"));
 
-        TestGame.SetField(GooglePlayGames.PlayGamesPlatform.Instance, "_authenticated", false);
+        SceneBuilder.Set(GooglePlayGames.PlayGamesPlatform.Instance, "_authenticated", false);
         Assert.DoesNotContain("[social]", game.Run("click LeaderboardButton"));
     }
 

@@ -96,7 +96,7 @@ public class RuleTests
         Assert.Equal("BombTimeText: 8", game.Line("BombTimeText:"));
         Assert.False(game.IsOpen("EndGamePopup"));
 
-        TestGame.SetField(Bombs()[0], "_time", 1);
+        SceneBuilder.Set(Bombs()[0], "_time", 1);
         game.PlaceApart();
         Assert.Equal("BombTimeText: 0", game.Line("BombTimeText:"));
         Assert.True(game.IsOpen("EndGamePopup"));

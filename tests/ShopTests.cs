@@ -37,7 +37,7 @@ public class ShopTests
     public void ACompletedPurchaseGivesWhatItSells()
     {
         TestGame game = new TestGame();
-        TestGame.SetField(Make7_Model.Instance, "<NumberPlayTime>k__BackingField", 3);
+        SceneBuilder.Set(Make7_Model.Instance, "<NumberPlayTime>k__BackingField", 3);
         game.Run("click PlayButton");
         game.Run("click HomeButton");
         Assert.True(AdmobBannerHelper.Instance.IsShowBanner);

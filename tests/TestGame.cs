@@ -24,6 +24,11 @@ public class TestGame
     public TestGame(int seed = 1, bool toHome = true)
     {
         DataFolder = Path.Combine(Path.GetTempPath(), "make7-test-" + Guid.NewGuid().ToString("N"));
+        Boot(seed, toHome);
+    }
+
+    private void Boot(int seed, bool toHome)
+    {
         Environment.SetEnvironmentVariable("MAKE7_DATA", DataFolder);
         Engine.Reset();
         ResetStatics();
@@ -64,24 +69,6 @@ public class TestGame
         return Make7_Game.Instance.Matrix.GetValue(new Make7_Matrix.PointMatrix(x, y));
     }
 
-    /// <summary>
-    /// Sets a field of the game's own code by name, as a saved scene or a caller would.
-    /// </summary>
-    public static void SetField(object target, string name, object value)
-    {
-        Type type = target as Type ?? target.GetType();
-        for (; type != null; type = type.BaseType)
-        {
-            FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
-            if (field != null)
-            {
-                field.SetValue(field.IsStatic ? null : target, value);
-                return;
-            }
-        }
-        throw new MissingFieldException(name);
-    }
-
     public static object GetField(object target, string name)
     {
         for (Type type = target.GetType(); type != null; type = type.BaseType)
@@ -110,7 +97,7 @@ public class TestGame
                 }
             }
         }
-        SetField(typeof(Make7_Model), "_instance", null);
+        typeof(Make7_Model).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         BaseModel.ParentInstance = null;
         CoinManager.Instance = new CoinManager();
         LevelMananger.Instance = new LevelMananger();
@@ -149,11 +136,7 @@ public class TestGame
         Console.SetOut(output);
         try
         {
-            Environment.SetEnvironmentVariable("MAKE7_DATA", DataFolder);
-            Engine.Reset();
-            ResetStatics();
-            Host.Start();
-            Host.Wait(5f);
+            Boot(1, true);
         }
         finally
         {
