@@ -479,18 +479,18 @@ public class Make7_Game : BaseView
             return;
         }
 
+        if (_numberPlaced % Make7_StaticData.COUNT_TIME_ADD_BOMB_MODE != 0) return;
         List<Make7_Matrix.PointMatrix> empties = Matrix.FindAllEmpty();
-        if (_numberPlaced % Make7_StaticData.COUNT_TIME_ADD_BOMB_MODE == 0 && empties.Count > 0)
-        {
-            Make7_Matrix.PointMatrix point = empties[Random.Range(0, empties.Count)];
-            AddTile(point, BOMB_VALUE);
-            Make7_Bomb bomb = Instantiate(_baseBomb);
-            bomb.transform.SetParent(Make7_GroupView.Instance.FindPlaceByPoint(point).transform);
-            bomb.transform.localPosition = Vector3.zero;
-            bomb.transform.localScale = Vector3.one;
-            bomb.UpdateData(point);
-            _bombs.Add(bomb);
-        }
+        if (empties.Count == 0) return;
+
+        Make7_Matrix.PointMatrix point = empties[Random.Range(0, empties.Count)];
+        AddTile(point, BOMB_VALUE);
+        Make7_Bomb newBomb = Instantiate(_baseBomb);
+        newBomb.transform.SetParent(Make7_GroupView.Instance.FindPlaceByPoint(point).transform);
+        newBomb.transform.localPosition = Vector3.zero;
+        newBomb.transform.localScale = Vector3.one;
+        newBomb.UpdateData(point);
+        _bombs.Add(newBomb);
     }
 
     private void UpdateScore()

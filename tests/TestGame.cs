@@ -49,7 +49,7 @@ public class TestGame
 
     public bool IsOpen(string popupName)
     {
-        return Host.Show().Contains("popups: ") && Line("popups: ").Contains(popupName);
+        return Line("popups: ").Contains(popupName);
     }
 
     /// <summary>
