@@ -126,12 +126,15 @@ public class AdmobBannerHelper : BaseView
     }
 
     /// <summary>
-    /// Shows as soon as a load completes, even if HideBannerAdmod was called while the request was
+    /// Shows as soon as a load completes, unless HideBannerAdmod was called while the request was
     /// pending.
     /// </summary>
     void _bannerView_OnAdLoaded(object sender, System.EventArgs e)
     {
-        _bannerView.Show();
+        if (_isShowBanner)
+            _bannerView.Show();
+        else
+            _bannerView.Hide();
     }
 
     void _bannerView_OnAdOpening(object sender, System.EventArgs e)

@@ -93,7 +93,8 @@ public class BackgroundEffect : MonoBehaviour
 
     private static bool RectOverlaps(RectTransform rectTrans1, RectTransform rectTrans2)
     {
-        Bounds boundsA = new Bounds(rectTrans1.position, new Vector3(rectTrans1.rect.width, rectTrans1.rect.height, 10));
+        // Both boxes are in rectTrans1's local space, which is where the relative bounds are given.
+        Bounds boundsA = new Bounds(rectTrans1.rect.center, new Vector3(rectTrans1.rect.width, rectTrans1.rect.height, 10));
         Bounds boundsB = RectTransformUtility.CalculateRelativeRectTransformBounds(rectTrans1, rectTrans2);
         // Both centres are flattened to z = 0, so depth never decides overlap and only x and y
         // count.

@@ -10,8 +10,9 @@ public class ClockEffect : MonoBehaviour
     private void Start()
     {
         _image.fillAmount = 0;
-        // Fills from 0 to 1 over 5 s, then empties, forever.
-        _image.DOFillAmount(1, 5).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.Linear).OnComplete(() =>
+        // Fills from 0 to 1 over 5 s, then empties, forever; the direction turns after each fill
+        // or emptying.
+        _image.DOFillAmount(1, 5).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.Linear).OnStepComplete(() =>
         {
             Debug.LogError("s- ");
             _image.fillClockwise = !_image.fillClockwise;

@@ -37,6 +37,11 @@ public class DragSystem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
         {
             return;
         }
+        // A line whose drag ended under a second finger was never finished, so it goes now.
+        if (_currentLine != null)
+        {
+            _currentLine.Dispose();
+        }
         _currentLine = CreateLine();
 
         // Start and end begin equal, so the begin callback always gets a zero vector and zero

@@ -8,6 +8,13 @@ public class EffectJump : MonoBehaviour
     [SerializeField]
     private float _scale = 1.1f;
 
+    private Vector3 _baseScale;
+
+    private void Awake()
+    {
+        _baseScale = transform.localScale;
+    }
+
     private void OnEnable()
     {
         // A random extra delay of up to 1 s keeps several pulsing objects out of step.
@@ -17,7 +24,9 @@ public class EffectJump : MonoBehaviour
 
     private void OnDisable()
     {
-        // Kills the endless loop so a re-enable does not stack a second one.
+        // Kills the endless loop so a re-enable does not stack a second one, and puts back the
+        // size it had, so the next loop starts from there.
         transform.DOKill();
+        transform.localScale = _baseScale;
     }
 }

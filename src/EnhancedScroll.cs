@@ -71,6 +71,10 @@ public class EnhancedScroll : MonoBehaviour,
 
     private bool _isCheckShopMovement;
     /// <summary>
+    /// The ScrollRect's own movement type, put back when infinity mode is dropped.
+    /// </summary>
+    private ScrollRect.MovementType _movementType;
+    /// <summary>
     /// One rect per laid-out slot, measured from the content's top or left edge. Infinity mode
     /// holds three consecutive copies of the data.
     /// </summary>
@@ -357,11 +361,12 @@ public class EnhancedScroll : MonoBehaviour,
 
         for (int i = 0; i < count; i++)
         {
-            // The first copy fits inside the viewport, so wrapping is switched off for good and
-            // only one copy is laid out.
+            // The first copy fits inside the viewport, so wrapping is switched off for good, only
+            // one copy is laid out and the ends are clamped again.
             if (max <= rectTransformSize && i == _numberItem)
             {
                 InfinityMode = false;
+                _scrollRect.movementType = _movementType;
                 break;
             }
             
@@ -448,6 +453,7 @@ public class EnhancedScroll : MonoBehaviour,
         _init = true;
 
         _scrollRect = GetComponent<ScrollRect>();
+        _movementType = _scrollRect.movementType;
         if (_scrollRect.vertical)
         {
             // The pivot is top for vertical and left for horizontal, so anchoredPosition is the
@@ -726,11 +732,11 @@ public class EnhancedScroll : MonoBehaviour,
         {
             index2 %= _numberItem;
         }
-        IEnhancedScrollItem item = GetItem(_delegate.GetType(this, index));
+        IEnhancedScrollItem item = GetItem(_delegate.GetType(this, index2));
         item.transform.SetParent(_scrollRect.content);
         item.transform.localScale = Vector3.one;
-        // Index is the layout slot. The delegate receives the data index, which wraps in infinity
-        // mode.
+        // Index is the layout slot. The delegate receives the data index, for the type and the data
+        // alike, which wraps in infinity mode.
         item.Index = index;
         _delegate.SetData(this, item, index2);
 
@@ -910,7 +916,8 @@ public class EnhancedScroll : MonoBehaviour,
             if (hasStopScroll)
             {
                 Rect item = _listSizes[currentIndex];
-                float offset = _scrollRect.vertical ? item.center.y - _viewOffset.height / 2 : item.center.x - _viewOffset.width / 2;
+                // As in FixCenterItem, the vertical sign is turned.
+                float offset = _scrollRect.vertical ? _viewOffset.height / 2 - item.center.y : item.center.x - _viewOffset.width / 2;
                 float pos = ContentPosition;
                 _scrollRect.StopMovement();
 
@@ -925,7 +932,8 @@ public class EnhancedScroll : MonoBehaviour,
 
             OnCenterItem(currentIndex % _numberItem);
             CenterIndex = currentIndex % _numberItem;
-            IEnhancedScrollItem itemN = FindItemByIndex(currentIndex % _numberItem);
+            // Views hold layout slots, so the view is found by the slot, not the wrapped data index.
+            IEnhancedScrollItem itemN = FindItemByIndex(currentIndex);
             SetCenterItem(itemN);
         }
     }

@@ -108,23 +108,26 @@ public class LoadSceneManager
         yield return new WaitForSeconds(delay);
 
         _async = SceneManager.LoadSceneAsync(levelName, mode);
+        // This load's own operation: a load started from the callback below replaces _async and
+        // must not take over this loop.
+        AsyncOperation operation = _async;
         // While activation is held, Unity stops progress at 0.9, which is what the check below
         // waits for.
-        _async.allowSceneActivation = false;
+        operation.allowSceneActivation = false;
 
-        while (!_async.isDone)
+        while (!operation.isDone)
         {
             yield return null;
 
-            OnProcessLoadScene(_async.progress);
+            OnProcessLoadScene(operation.progress);
 
             // The allowSceneActivation test makes this block run once per load, so the 1.0 report
             // and the callback fire exactly once.
-            if (_async.progress >= 0.9f && !_async.allowSceneActivation)
+            if (operation.progress >= 0.9f && !operation.allowSceneActivation)
             {
                 OnProcessLoadScene(1f);
 
-                _async.allowSceneActivation = true;
+                operation.allowSceneActivation = true;
 
                 if (callback != null)
                     callback();
@@ -147,19 +150,22 @@ public class LoadSceneManager
         yield return new WaitForSeconds(delay);
 
         _async = SceneManager.LoadSceneAsync(index, mode);
-        _async.allowSceneActivation = false;
+        // This load's own operation: a load started from the callback below replaces _async and
+        // must not take over this loop.
+        AsyncOperation operation = _async;
+        operation.allowSceneActivation = false;
 
-        while (!_async.isDone)
+        while (!operation.isDone)
         {
             yield return null;
 
-            OnProcessLoadScene(_async.progress);
+            OnProcessLoadScene(operation.progress);
 
-            if (_async.progress >= 0.9f && !_async.allowSceneActivation)
+            if (operation.progress >= 0.9f && !operation.allowSceneActivation)
             {
                 OnProcessLoadScene(1f);
 
-                _async.allowSceneActivation = true;
+                operation.allowSceneActivation = true;
 
                 if (callback != null)
                     callback();

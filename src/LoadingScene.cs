@@ -75,8 +75,8 @@ public class LoadingScene : MonoBehaviour
             }
 
             // Async loading stalls at 0.9 while activation is off, so this is the ready signal;
-            // the activation check makes the completion event fire once when auto activation is
-            // on.
+            // the completion event fires once: with auto activation off, the loop ends here and
+            // NextScene lets the load finish.
             if (_async.progress >= 0.9f && !_async.allowSceneActivation)
             {
                 Percent = 1f;
@@ -86,6 +86,10 @@ public class LoadingScene : MonoBehaviour
                 if (_autoNextScene)
                 {
                     _async.allowSceneActivation = true;
+                }
+                else
+                {
+                    yield break;
                 }
             }
         }

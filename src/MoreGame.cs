@@ -25,7 +25,8 @@ public class MoreGame
     {
         WWW www = new WWW(url);
         yield return www;
-        if (www.isDone)
+        // A failed download has nothing to parse, so the list stays empty.
+        if (www.isDone && string.IsNullOrEmpty(www.error))
         {
             string text = www.text;
             XmlNode rootNode = XmlParser.Parse(text);

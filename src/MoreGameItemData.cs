@@ -52,7 +52,8 @@ public class MoreGameItemData
     {
         WWW www = new WWW(url);
         yield return www;
-        if (www.isDone)
+        // A failed download leaves Texture null rather than an error image.
+        if (www.isDone && string.IsNullOrEmpty(www.error))
         {
             Texture = www.texture;
             // Clamp stops the edges from repeating when the texture is sampled outside the 0 to 1

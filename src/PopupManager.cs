@@ -94,8 +94,7 @@ public class PopupManager : MonoBehaviour
         foreach (var item in transform)
         {
             var obj = item as Transform;
-            var popup = obj.GetComponent<BasePopup>();
-            Destroy(popup.gameObject);
+            Destroy(obj.gameObject);
         }
 
         foreach (var popup in _basePopups)
@@ -109,7 +108,7 @@ public class PopupManager : MonoBehaviour
             else
             {
                 if (popup != null) throw new ApplicationException(string.Format("Popup {0} don't have set name, please check it !!!", popup.name));
-                else throw new ApplicationException(string.Format("{0} isn't a popup !!!", popup.name));
+                else throw new ApplicationException(string.Format("Entry {0} isn't a popup !!!", Array.IndexOf(_basePopups, popup)));
             }
         }
     }

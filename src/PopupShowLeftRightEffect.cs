@@ -38,7 +38,7 @@ public class PopupShowLeftRightEffect : BaseEffect
         }
         else
         {
-            transform.DOLocalMove(_hidePosition, _time).SetEase(_showEase).OnComplete(() =>
+            transform.DOLocalMove(_hidePosition, _time).SetEase(_hideEase).OnComplete(() =>
             {
                 if (hideObject)
                 {

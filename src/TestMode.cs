@@ -10,6 +10,11 @@ public class TestMode : MonoBehaviour
         HFPS.Log("Test Mode");
 	}
 
+    void OnDestroy()
+    {
+        Application.logMessageReceived -= Application_LogMessageReceived;
+    }
+
     void Application_LogMessageReceived(string condition, string stackTrace, LogType type)
     {
         // Forwarded as "-type,message,stackTrace".

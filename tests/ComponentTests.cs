@@ -30,6 +30,7 @@ public class ComponentTests
     {
         public GameObject Template = SceneBuilder.Prefab("Row", 400, 100);
         public List<Row> Made = new List<Row>();
+        public List<int> Typed = new List<int>();
 
         public Rows() { Template.AddComponent<Row>(); }
         public IEnhancedScrollItem CreateObject(EnhancedScroll scroll, Type type)
@@ -38,15 +39,16 @@ public class ComponentTests
             Made.Add(row);
             return row;
         }
-        public Type GetType(EnhancedScroll scroll, int indexData) { return typeof(Row); }
+        public Type GetType(EnhancedScroll scroll, int indexData) { Typed.Add(indexData); return typeof(Row); }
         public void SetData(EnhancedScroll scroll, IEnhancedScrollItem item, int indexData) { ((Row) item).Data = indexData; }
         public Vector2 GetSizeItem(EnhancedScroll scroll, int indexData) { return new Vector2(400, 100); }
     }
 
     /// <summary>
-    /// A vertical scroll with a 400 x 400 viewport, spacing 10 and no inertia, holding 20 rows.
+    /// A vertical scroll with a 400 x 400 viewport, spacing 10 and no inertia, holding 20 rows;
+    /// with infinity, the rows repeat and snap.
     /// </summary>
-    private static EnhancedScroll VerticalScroll(out Rows rows, out RectTransform content)
+    private static EnhancedScroll VerticalScroll(out Rows rows, out RectTransform content, bool infinity = false)
     {
         new TestGame();
         rows = new Rows();
@@ -61,6 +63,7 @@ public class ComponentTests
         scrollRect.viewport = (RectTransform) viewport.transform;
         scrollRect.content = content;
         EnhancedScroll scroll = root.AddComponent<EnhancedScroll>();
+        scroll.InfinityMode = scroll.Snap = infinity;
         scroll.Init(rows);
         scroll.SetSizeData(20);
         Engine.RunFrames(2);
@@ -120,6 +123,40 @@ public class ComponentTests
     }
 
     [Fact]
+    public void EnhancedScrollInInfinityModeSnapsInTheMiddleCopyAndStopsForAShortList()
+    {
+        Rows rows;
+        RectTransform content;
+        EnhancedScroll scroll = VerticalScroll(out rows, out content, true);
+        ScrollRect scrollRect = scroll.GetComponent<ScrollRect>();
+        List<string> errors = new List<string>();
+        Application.logMessageReceived += (condition, stack, type) => errors.Add(condition);
+
+        // Three copies of the 20 rows; the views show the middle one, typed by the row's data.
+        Assert.Equal(ScrollRect.MovementType.Unrestricted, scrollRect.movementType);
+        Assert.Equal(20 * 110, content.anchoredPosition.y, 3);
+        Assert.All(rows.Typed, index => Assert.InRange(index, 0, 19));
+
+        // A short drag and release: the list snaps, and the view of the row nearest the middle,
+        // a slot of the middle copy, is told it is centred.
+        EventSystemHost.BeginDrag(scroll.gameObject, new Vector2(540, 500));
+        EventSystemHost.Drag(scroll.gameObject, new Vector2(540, 560));
+        EventSystemHost.EndDrag(scroll.gameObject, new Vector2(540, 560));
+        Engine.RunSeconds(1f);
+        Assert.Empty(errors);
+        Row centred = content.GetComponentsInChildren<Row>(false).Single(row => row.Data == scroll.CenterIndex);
+        Assert.InRange(centred.Index, 20, 39);
+        Assert.Equal("center", centred.Calls.Last());
+
+        // Three rows fit the viewport: one copy, and the list springs back inside its ends.
+        scroll.SetSizeData(3);
+        Engine.RunSeconds(1f);
+        Assert.Equal(ScrollRect.MovementType.Elastic, scrollRect.movementType);
+        Assert.Equal(0, content.anchoredPosition.y, 3);
+        Assert.Equal(new[] { 0, 1, 2 }, Shown(content));
+    }
+
+    [Fact]
     public void DragSystemDrawsALineAlongEachDragAndKeepsOneFadedLine()
     {
         new TestGame();
@@ -159,6 +196,40 @@ public class ComponentTests
         Engine.Frame();
         Assert.True(first == null);
         Assert.Equal(new[] { second }, drag.GetComponentsInChildren<LineSystem>(false));
+    }
+
+    /// <summary>
+    /// A panel on a screen-space canvas, whose world position is the screen's centre, spawns a
+    /// still item each second along its bottom edge; items inside it are kept.
+    /// </summary>
+    [Fact]
+    public void BackgroundEffectKeepsTheItemsInsideItsPanel()
+    {
+        new TestGame();
+        GameObject canvas = SceneBuilder.UI("ScreenCanvas", null, 540, 960, 1080, 1920);
+        GameObject panel = SceneBuilder.Stretched("Panel", canvas.transform);
+        GameObject bubble = SceneBuilder.Prefab("Bubble", 50, 50);
+        SceneBuilder.Set(bubble.AddComponent<BackgroundEffectItem>(), "_rootObject", bubble.AddComponent<Image>(),
+            "_sprites", new Sprite[0], "_minSpeed", 0f, "_maxSpeed", 0f);
+        SceneBuilder.Set(panel.AddComponent<BackgroundEffect>(), "_baseBackgroundEffectItem", bubble.GetComponent<BackgroundEffectItem>());
+
+        Engine.RunSeconds(2.5f);
+        Assert.Equal(3, panel.transform.GetComponentsInChildren<BackgroundEffectItem>(false).Length);
+    }
+
+    /// <summary>
+    /// A pulse stopped halfway by a disable leaves the object at its own size.
+    /// </summary>
+    [Fact]
+    public void EffectJumpPutsTheSizeBackWhenDisabled()
+    {
+        new TestGame();
+        GameObject star = SceneBuilder.UI("Star", null);
+        star.AddComponent<EffectJump>();
+        Engine.RunSeconds(1.6f);
+        Assert.NotEqual(1f, star.transform.localScale.x);
+        star.SetActive(false);
+        Assert.Equal(Vector3.one, star.transform.localScale);
     }
 
     [Fact]

@@ -94,6 +94,30 @@ public class ModelTests
         Assert.False(popups.HasActivePopup);
     }
 
+    /// <summary>
+    /// A child of a new manager that is no popup is cleared away like a popup left there, and the
+    /// templates still register.
+    /// </summary>
+    [Fact]
+    public void PopupManagerClearsAChildThatIsNoPopup()
+    {
+        new TestGame();
+        BasePopup[] templates = (BasePopup[]) TestGame.GetField(PopupManager.Instance, "_basePopups");
+        GameObject canvas = SceneBuilder.UI("OtherPopupCanvas", null);
+        canvas.SetActive(false);
+        PopupManager popups = canvas.AddComponent<PopupManager>();
+        SceneBuilder.Set(popups, "_basePopups", templates, "_keep", false);
+        GameObject dim = SceneBuilder.UI("Dim", canvas.transform);
+        PopupManager.Instance = null;
+        canvas.SetActive(true);
+
+        Assert.Same(popups, PopupManager.Instance);
+        popups.ShowPopup("MessagePopup", MessagePopup.BuildData("One", "first"));
+        Engine.RunFrames(3);
+        Assert.True(dim == null);
+        Assert.Equal(1, Made("MessagePopup"));
+    }
+
     [Fact]
     public void PopupHideBeforeThePopupIsMadeIsDropped()
     {

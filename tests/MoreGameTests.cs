@@ -97,13 +97,13 @@ public class MoreGameTests
             Assert.Equal(new[] { "1", "3" }, Draw(games).Keys);
 
             MoreGameItemData a = all["1"], missing = all["3"];
-            RunUntil(() => a.Texture != null && missing.Texture != null);
+            RunUntil(() => a.Texture != null);
             Assert.Equal("A", a.Name);
             Assert.Equal("com.a", a.LinkAndroid);
             Assert.Equal(3, a.Texture.width);
             Assert.Equal(5, a.Texture.height);
             Assert.Equal(TextureWrapMode.Clamp, a.Texture.wrapMode);
-            Assert.Equal(8, missing.Texture.width);
+            Assert.Null(missing.Texture);
         }
         finally
         {

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 using static Make7_GameMode.Make7_GameModeId;
 using Point = Make7_Matrix.PointMatrix;
@@ -24,8 +26,9 @@ public class RuleTests
     }
 
     /// <summary>
-    /// A 2 dropped beside two 2s makes a 3 that merges again with two 3s (combo 2) into a 4;
-    /// the 4 beside it stays, as two equal tiles do not merge.
+    /// While held over its slot, a 2 beside two 2s shows the 3 it would make. Dropped, it makes
+    /// a 3 that merges again with two 3s (combo 2) into a 4; the 4 beside it stays, as two equal
+    /// tiles do not merge.
     /// </summary>
     [Fact]
     public void MergesChainIntoACombo()
@@ -38,7 +41,18 @@ public class RuleTests
         TestGame.SetTile(3, 2, 3);
         TestGame.SetTile(2, 3, 3);
         TestGame.SetTile(1, 3, 4);
-        game.Run("place 2 2");
+
+        Make7_GroupCell piece = (Make7_GroupCell) TestGame.GetField(Make7_Game.Instance, "_groupCell");
+        Vector3 slot = Make7_GroupView.Instance.FindPlaceByPoint(new Point(2, 2)).transform.position;
+        Vector2 start = Camera.main.WorldToScreenPoint(piece.transform.position);
+        Vector2 finger = Camera.main.WorldToScreenPoint(slot) - new Vector3(0, 120, 0);
+        EventSystemHost.BeginDrag(piece.gameObject, start);
+        EventSystemHost.Drag(piece.gameObject, finger);
+        Engine.RunSeconds(0.5f);
+        EventSystemHost.Drag(piece.gameObject, finger);
+        Assert.Equal("NextValueText: 3", game.Line("NextValueText:"));
+        EventSystemHost.EndDrag(piece.gameObject, finger);
+        game.Run("wait 1");
         Assert.Equal(4, game.Value(2, 2));
         Assert.Equal(4, game.Value(1, 3));
         Assert.Equal(0, game.Value(1, 2) + game.Value(1, 1) + game.Value(3, 2) + game.Value(2, 3));

@@ -28,6 +28,8 @@ namespace DG.Tweening
         internal TweenCallback onStart;
         internal TweenCallback onUpdate;
         internal TweenCallback onComplete;
+        // Fires at the end of each loop, the last one included.
+        internal TweenCallback onStepComplete;
         // Kept for callers; this stand-in has no Rewind or backwards play, so it never fires.
         internal TweenCallback onRewind;
         internal bool killed;
@@ -38,6 +40,7 @@ namespace DG.Tweening
         private bool _started;
         private float _waited;
         private float _elapsed;
+        private int _loopsDone;
 
         internal Tween(object target, float duration, Action begin, Action<float> apply)
         {
@@ -75,6 +78,10 @@ namespace DG.Tweening
                 return;
             }
             int loop = (int)(_elapsed / _duration);
+            for (; _loopsDone < loop; _loopsDone++)
+            {
+                onStepComplete?.Invoke();
+            }
             float f = (_elapsed - loop * _duration) / _duration;
             if (loopType == LoopType.Yoyo && loop % 2 == 1)
             {
@@ -116,6 +123,7 @@ namespace DG.Tweening
             _apply(Evaluate(backAtStart ? 0f : 1f));
             onUpdate?.Invoke();
             killed = true;
+            onStepComplete?.Invoke();
             onComplete?.Invoke();
         }
 

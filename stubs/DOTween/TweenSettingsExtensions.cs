@@ -47,6 +47,12 @@ namespace DG.Tweening
             return t;
         }
 
+        public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween
+        {
+            t.onStepComplete = action;
+            return t;
+        }
+
         public static T OnRewind<T>(this T t, TweenCallback action) where T : Tween
         {
             t.onRewind = action;
