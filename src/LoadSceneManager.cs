@@ -13,8 +13,6 @@ public class LoadSceneManager
     /// </summary>
     private const string EMPTY_SCENE = "Empty";
 
-    private static AsyncOperation _async = null;
-
     private static float _delay = 0f;
 
     public static event System.Action BeginLoadSceneHandler;
@@ -107,10 +105,9 @@ public class LoadSceneManager
 
         yield return new WaitForSeconds(delay);
 
-        _async = SceneManager.LoadSceneAsync(levelName, mode);
-        // This load's own operation: a load started from the callback below replaces _async and
-        // must not take over this loop.
-        AsyncOperation operation = _async;
+        // Each load follows its own operation, so a load started from the callback below does not
+        // take over this loop.
+        AsyncOperation operation = SceneManager.LoadSceneAsync(levelName, mode);
         // While activation is held, Unity stops progress at 0.9, which is what the check below
         // waits for.
         operation.allowSceneActivation = false;
@@ -149,10 +146,9 @@ public class LoadSceneManager
 
         yield return new WaitForSeconds(delay);
 
-        _async = SceneManager.LoadSceneAsync(index, mode);
-        // This load's own operation: a load started from the callback below replaces _async and
-        // must not take over this loop.
-        AsyncOperation operation = _async;
+        // Each load follows its own operation, so a load started from the callback below does not
+        // take over this loop.
+        AsyncOperation operation = SceneManager.LoadSceneAsync(index, mode);
         operation.allowSceneActivation = false;
 
         while (!operation.isDone)
