@@ -4,7 +4,6 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Object = System.Object;
 
 /// <summary>
 /// Keeps views only for entries in the viewport, recycling the rest through a pool. Needs a
@@ -69,7 +68,7 @@ public class EnhancedScroll : MonoBehaviour,
     private float _space;
     private int _numberItem;
 
-    private bool _isCheckShopMovement;
+    private bool _isCheckStopMovement;
     /// <summary>
     /// The ScrollRect's own movement type, put back when infinity mode is dropped.
     /// </summary>
@@ -312,8 +311,8 @@ public class EnhancedScroll : MonoBehaviour,
                 ContentPosition += delta;
             }, -offset, SnapTime).SetTarget(transform).OnComplete(() =>
             {
-                IEnhancedScrollItem itemN = FindItemByIndex(index % _numberItem);
-                SetCenterItem(itemN);
+                IEnhancedScrollItem centerView = FindItemByIndex(index % _numberItem);
+                SetCenterItem(centerView);
             });
         }
     }
@@ -321,8 +320,8 @@ public class EnhancedScroll : MonoBehaviour,
     private IEnumerator FixFindCenter(int index)
     {
         yield return null;
-        IEnhancedScrollItem itemN = FindItemByIndex(index % _numberItem);
-        SetCenterItem(itemN);
+        IEnhancedScrollItem centerView = FindItemByIndex(index % _numberItem);
+        SetCenterItem(centerView);
     }
 
     private void Resize()
@@ -371,18 +370,18 @@ public class EnhancedScroll : MonoBehaviour,
             }
             
             index = i % _numberItem;
-            Vector2 size2 = _delegate.GetSizeItem(this, index);
-            Rect rect = new Rect(position.x, position.y, size2.x, size2.y);
+            Vector2 size = _delegate.GetSizeItem(this, index);
+            Rect rect = new Rect(position.x, position.y, size.x, size.y);
             _listSizes.Add(rect);
 
             if (_scrollRect.vertical)
             {
-                position.y += size2.y + _space;
+                position.y += size.y + _space;
                 max = position.y + _verticalLayoutGroup.padding.bottom;
             }
             else
             {
-                position.x += size2.x + _space;
+                position.x += size.x + _space;
                 max = position.x + _horizontalLayoutGroup.padding.right;
             }
 
@@ -517,7 +516,7 @@ public class EnhancedScroll : MonoBehaviour,
     {
         if (_init && _isRefresh && _listSizes.Count > 0)
         {
-            StartCoroutine(RefeshScroll());
+            StartCoroutine(RefreshScroll());
         }
 
         if (_isScrollNormalizedPosition)
@@ -526,12 +525,12 @@ public class EnhancedScroll : MonoBehaviour,
             StartCoroutine(ThreadUpdateScroll());
         }
 
-        if (Snap && _isCheckShopMovement && !_isDrag)
+        if (Snap && _isCheckStopMovement && !_isDrag)
         {
             // After a release, snapping waits until the fling slows to VelocityToSnap.
             if (Vector2.Distance(_scrollRect.velocity, Vector2.zero) <= VelocityToSnap)
             {
-                _isCheckShopMovement = false;
+                _isCheckStopMovement = false;
 
                 // At either end of a restricted scroll, the centred entry is reported without a
                 // snap tween.
@@ -597,7 +596,7 @@ public class EnhancedScroll : MonoBehaviour,
         }
     }
 
-    private IEnumerator RefeshScroll(bool checkDrag = false)
+    private IEnumerator RefreshScroll(bool checkDrag = false)
     {
         yield return new WaitForEndOfFrame();
         
@@ -727,18 +726,18 @@ public class EnhancedScroll : MonoBehaviour,
 
     private void AddItemToView(int index, IndexType indexType)
     {
-        int index2 = index;
+        int dataIndex = index;
         if (InfinityMode)
         {
-            index2 %= _numberItem;
+            dataIndex %= _numberItem;
         }
-        IEnhancedScrollItem item = GetItem(_delegate.GetType(this, index2));
+        IEnhancedScrollItem item = GetItem(_delegate.GetType(this, dataIndex));
         item.transform.SetParent(_scrollRect.content);
         item.transform.localScale = Vector3.one;
         // Index is the layout slot. The delegate receives the data index, for the type and the data
         // alike, which wraps in infinity mode.
         item.Index = index;
-        _delegate.SetData(this, item, index2);
+        _delegate.SetData(this, item, dataIndex);
 
         switch (indexType)
         {
@@ -876,7 +875,7 @@ public class EnhancedScroll : MonoBehaviour,
 
     public void OnEndDrag(PointerEventData eventData)
     {
-        _isCheckShopMovement = true;
+        _isCheckStopMovement = true;
         _isDrag = false;
         if (InfinityMode)
         {
@@ -902,7 +901,7 @@ public class EnhancedScroll : MonoBehaviour,
     {
         _pointerEventData = eventData;
         // A new touch cancels any pending snap check.
-        _isCheckShopMovement = false;
+        _isCheckStopMovement = false;
     }
 
     #endregion
@@ -933,8 +932,8 @@ public class EnhancedScroll : MonoBehaviour,
             OnCenterItem(currentIndex % _numberItem);
             CenterIndex = currentIndex % _numberItem;
             // Views hold layout slots, so the view is found by the slot, not the wrapped data index.
-            IEnhancedScrollItem itemN = FindItemByIndex(currentIndex);
-            SetCenterItem(itemN);
+            IEnhancedScrollItem centerView = FindItemByIndex(currentIndex);
+            SetCenterItem(centerView);
         }
     }
 
@@ -956,16 +955,16 @@ public class EnhancedScroll : MonoBehaviour,
         {
             return null;
         }
-        Rect rect2;
+        Rect candidate;
         Vector2 center = _viewOffset.center;
         Rect rect = _listSizes[_start];
         for (int i = _start; i <= _end; i++)
         {
-            rect2 = _listSizes[i];
+            candidate = _listSizes[i];
             // Strict comparison keeps the earlier slot on a tie.
-            if (Vector2.Distance(center, rect.center) > Vector2.Distance(center, rect2.center))
+            if (Vector2.Distance(center, rect.center) > Vector2.Distance(center, candidate.center))
             {
-                rect = rect2;
+                rect = candidate;
             }
         }
         return rect;
@@ -981,16 +980,16 @@ public class EnhancedScroll : MonoBehaviour,
         {
             return -1;
         }
-        Rect rect2;
+        Rect candidate;
         Vector2 center = _viewOffset.center;
         int index = _start;
         Rect rect = _listSizes[index];
         for (int i = _start; i <= _end; i++)
         {
-            rect2 = _listSizes[i];
-            if (Vector2.Distance(center, rect.center) > Vector2.Distance(center, rect2.center))
+            candidate = _listSizes[i];
+            if (Vector2.Distance(center, rect.center) > Vector2.Distance(center, candidate.center))
             {
-                rect = rect2;
+                rect = candidate;
                 index = i;
             }
         }
