@@ -81,7 +81,7 @@ public class Make7_Matrix
             for (int x = 0; x < _width; x++)
             {
                 int value = GetValue(new PointMatrix(x, y));
-                debug += "|" + (value == -1 ? "  " : value.ToString());
+                debug += "|" + (value == DEATH_VALUE ? "  " : value.ToString());
             }
             debug += "\n";
         }
@@ -263,9 +263,8 @@ public class Make7_Matrix
     public List<PointMatrix> FindRound(PointMatrix point)
     {
         List<PointMatrix> points = new List<PointMatrix>();
-        // Despite its name, this is true for even y.
-        bool inOddLine = point.y % 2 == 0;
-        if (inOddLine)
+        bool inEvenLine = point.y % 2 == 0;
+        if (inEvenLine)
         {
             points.Add(new PointMatrix(point.x - 1, point.y));
             points.Add(new PointMatrix(point.x - 1, point.y - 1));
@@ -294,8 +293,8 @@ public class Make7_Matrix
     public List<PointMatrix> FindLinkCell(PointMatrix point, int type)
     {
         List<PointMatrix> points = new List<PointMatrix>() { point };
-        bool inOddLine = point.y % 2 == 0;
-        if (inOddLine)
+        bool inEvenLine = point.y % 2 == 0;
+        if (inEvenLine)
         {
             switch (type)
             {
