@@ -14,7 +14,7 @@ public class Common_QuitApplication : MonoBehaviour
             if (!PopupManager.Instance.HasActivePopup)
             {
                 // Quits only when the confirm popup reports true.
-                System.Action<bool> fv = delegate (bool oke)
+                System.Action<bool> callback = delegate (bool oke)
                  {
                      if (oke)
                      {
@@ -22,7 +22,7 @@ public class Common_QuitApplication : MonoBehaviour
                      }
                  };
 
-                PopupManager.Instance.ShowPopup("ConfirmPopup", ConfirmPopup.BuildData(MESSAGE_TITLE, MESSAGE_CONTENT, fv), 0);
+                PopupManager.Instance.ShowPopup("ConfirmPopup", ConfirmPopup.BuildData(MESSAGE_TITLE, MESSAGE_CONTENT, callback), 0);
             }
         }
     }

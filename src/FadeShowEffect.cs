@@ -10,7 +10,7 @@ public class FadeShowEffect : BaseEffect
     /// <summary>
     /// This is the authored alpha; each show fades back to it rather than to 1.
     /// </summary>
-    private float _firtAlpha;
+    private float _firstAlpha;
 
     protected override void OnInit()
     {
@@ -18,7 +18,7 @@ public class FadeShowEffect : BaseEffect
 
         // Store the authored alpha, then start fully transparent so the first show fades in.
         Color tmp = _image.color;
-        _firtAlpha = tmp.a;
+        _firstAlpha = tmp.a;
         tmp.a = 0;
         _image.color = tmp;
     }
@@ -30,7 +30,7 @@ public class FadeShowEffect : BaseEffect
         if (gameObject.activeSelf)
         {
             // An extra random 0 to 0.5 s delay keeps several graphics from appearing in lockstep.
-            _image.DOFade(_firtAlpha, _time).SetEase(_showEase).SetDelay(_delay + Random.Range(0f, 0.5f));
+            _image.DOFade(_firstAlpha, _time).SetEase(_showEase).SetDelay(_delay + Random.Range(0f, 0.5f));
         }
         else
         {

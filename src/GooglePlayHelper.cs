@@ -61,9 +61,9 @@ public class GooglePlayHelper
         });
     }
 
-    public static void ShowLeaderboard(string leadboardId)
+    public static void ShowLeaderboard(string leaderboardId)
     {
-        GooglePlayGames.PlayGamesPlatform.Instance.ShowLeaderboardUI(leadboardId);
+        GooglePlayGames.PlayGamesPlatform.Instance.ShowLeaderboardUI(leaderboardId);
     }
 
     public static void ShowLeaderboard()
@@ -96,21 +96,21 @@ public class GooglePlayHelper
                 foreach (var s in data.Scores)
                     users.Add(s.userID);
 
-                UnityEngine.Social.LoadUsers(users.ToArray(), uss =>
+                UnityEngine.Social.LoadUsers(users.ToArray(), profiles =>
                 {
-                    var userLs = new System.Collections.Generic.List<PlayerScore>();
+                    var playerScores = new System.Collections.Generic.List<PlayerScore>();
                     // Scores whose user profile was not returned are dropped, so the list can be
                     // shorter than rowCount.
                     foreach (var s in data.Scores)
                     {
-                        var p = FindUser(uss, s.userID);
+                        var p = FindUser(profiles, s.userID);
                         if (p != null)
-                            userLs.Add(new PlayerScore(p, s));
+                            playerScores.Add(new PlayerScore(p, s));
                     }
 
                     // Callback gets the leaderboard id from the returned data and the matched
                     // pairs in score order.
-                    if (callback != null) callback(data.Id, userLs);
+                    if (callback != null) callback(data.Id, playerScores);
                 });
             });
     }

@@ -37,7 +37,7 @@ public class Make7_Controller : BaseView
 
     }
 
-    private void Instance_OutOfCoinHandler(int outCoint)
+    private void Instance_OutOfCoinHandler(int outCoin)
     {
         PopupManager.Instance.ShowPopup("NoCoinPopup", null, 0f);
     }

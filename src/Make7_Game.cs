@@ -519,7 +519,7 @@ public class Make7_Game : BaseView
         // When coins are short, Take raises OutOfCoin and the no-coin popup shows.
         if (CoinManager.Instance.Take(_trashPrice))
         {
-            _groupCell.MoveStrash(_trashTransform.position);
+            _groupCell.MoveToTrash(_trashTransform.position);
             _groupCell = null;
             GameSound.Play(Make7_GameSound.GameSoundId.TRASH);
             NewGroupCell();

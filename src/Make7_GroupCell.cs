@@ -78,7 +78,7 @@ public class Make7_GroupCell : MonoBehaviour, IBeginDragHandler, IDragHandler, I
     /// <summary>
     /// Clears the list first so the tiles are destroyed along with the piece.
     /// </summary>
-    public void MoveStrash(Vector3 position)
+    public void MoveToTrash(Vector3 position)
     {
         _cells.Clear();
         transform.DOScale(0.5f, 0.5f);
