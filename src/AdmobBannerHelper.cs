@@ -147,7 +147,7 @@ public class AdmobBannerHelper : BaseView
     /// </summary>
     public int CalculateBannerHeight()
     {
-        if (Screen.height <= ((int)400 * Mathf.RoundToInt(Screen.dpi / 160f)))
+        if (Screen.height <= (400 * Mathf.RoundToInt(Screen.dpi / 160f)))
         {
             return 32 * Mathf.RoundToInt(Screen.dpi / 160f);
         }

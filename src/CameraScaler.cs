@@ -86,7 +86,7 @@ public class CameraScaler : MonoBehaviour
     Bounds OrthographicBounds(Camera camera)
     {
         // Visible height is twice orthographicSize. Width follows from the screen aspect.
-        float screenAspect = (float)Screen.width / (float)Screen.height;
+        float screenAspect = (float)Screen.width / Screen.height;
         float cameraHeight = camera.orthographicSize * 2;
         Vector3 c = camera.transform.position;
         c.z = 0;

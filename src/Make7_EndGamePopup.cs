@@ -53,7 +53,7 @@ public class Make7_EndGamePopup : Make7_BasePopup {
         GameSound.Play("EndGame", 0f, false);
         _scoreBox.UpdateValue(Make7_GameManager.Instance.CurrentMode.Score);
         _bestScoreBox.UpdateValue(Make7_GameManager.Instance.CurrentMode.BestScore);
-        int result = (int) Random.Range(1, MAX_RESULT_COIN);
+        int result = Random.Range(1, MAX_RESULT_COIN);
         _resultBox.UpdateValue(result);
         CoinManager.Instance.Add(Make7_Model.Instance.Duplicate ? result * 2 : result);
         _duplicateObject.SetActive(Make7_Model.Instance.Duplicate);

@@ -58,7 +58,7 @@ public class Make7_GroupCell : MonoBehaviour, IBeginDragHandler, IDragHandler, I
     {
         _isDrag = false;
         GameSound.Play(Make7_GameSound.GameSoundId.DROP_CELL);
-        transform.transform.DOKill();
+        transform.DOKill();
         transform.DOMove(position, 0.5f);
     }
 

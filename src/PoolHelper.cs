@@ -72,8 +72,6 @@ public class PoolHelper
 
     private GameObject CreateItem(GameObject item = null)
     {
-        GameObject tmp = GameObject.Instantiate(item != null ? item : _baseItem);
-
-        return tmp;
+        return GameObject.Instantiate(item != null ? item : _baseItem);
     }
 }

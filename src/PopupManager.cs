@@ -91,10 +91,9 @@ public class PopupManager : MonoBehaviour
     {
         // Any child left under this object in the scene is destroyed, so only instances created
         // from the templates appear at runtime.
-        foreach (var item in transform)
+        foreach (Transform child in transform)
         {
-            var obj = item as Transform;
-            Destroy(obj.gameObject);
+            Destroy(child.gameObject);
         }
 
         foreach (var popup in _basePopups)
