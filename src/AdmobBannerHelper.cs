@@ -143,7 +143,7 @@ public class AdmobBannerHelper : BaseView
 
     /// <summary>
     /// Estimates height in pixels from the dp scale, rounded to a whole factor; e.g. dpi 320 gives
-    /// scale 2, and a 1280 px screen falls above 720*2=1440? No, 1280 &lt;= 1440, so 50*2=100 px.
+    /// scale 2, and a 1280 px screen is within 720*2=1440, so 50*2=100 px.
     /// </summary>
     public int CalculateBannerHeight()
     {

@@ -30,7 +30,7 @@ public class Make7_Bomb : MonoBehaviour
     {
         _pointData = point;
         // Every bomb starts a 9-step countdown. Each call to UpdateTime takes one step off.
-        _time = 9;
+        _time = Make7_StaticData.TIME_BOMB_MODE;
         UpdateTimeText();
         _rigidbody2D.isKinematic = true;
     }

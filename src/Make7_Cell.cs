@@ -31,7 +31,7 @@ public class Make7_Cell : MonoBehaviour
     /// </summary>
     public float GetRadius()
     {
-        return 50f;
+        return WIDTH / 2f;
     }
 
     public Color GetColor()
@@ -103,7 +103,7 @@ public class Make7_Cell : MonoBehaviour
         else
         {
             _valueText.text = _value.ToString();
-            if (_value == 7)
+            if (_value == Make7_Matrix.MAX_VALUE)
             {
                 _image.sprite = _maxSprite;
             }
