@@ -26,7 +26,7 @@ public class AdmobBannerHelper : BaseView
     private AdPosition _adPosition;
 
     private BannerView _bannerView;
-    private AdRequest _requestBannerViewAdmod;
+    private AdRequest _requestBannerViewAdmob;
     private bool _isShowBanner;
 
     private bool _loaded;
@@ -76,13 +76,13 @@ public class AdmobBannerHelper : BaseView
             //init request Banner
             if (_isTesting && !string.IsNullOrEmpty(_testDevice))
             {
-                _requestBannerViewAdmod = new AdRequest.Builder().
+                _requestBannerViewAdmob = new AdRequest.Builder().
                     AddTestDevice(AdRequest.TestDeviceSimulator).
                     AddTestDevice(_testDevice).Build();
             }
             else
             {
-                _requestBannerViewAdmod = new AdRequest.Builder().
+                _requestBannerViewAdmob = new AdRequest.Builder().
                     Build();
             }
         }
@@ -113,7 +113,7 @@ public class AdmobBannerHelper : BaseView
     }
 
     /// <summary>
-    /// Clearing the flag lets the next ShowBannerAdmod issue a fresh request instead of just
+    /// Clearing the flag lets the next ShowBannerAdmob issue a fresh request instead of just
     /// calling Show.
     /// </summary>
     void _bannerView_OnAdFailedToLoad(object sender, AdFailedToLoadEventArgs e)
@@ -126,7 +126,7 @@ public class AdmobBannerHelper : BaseView
     }
 
     /// <summary>
-    /// Shows as soon as a load completes, unless HideBannerAdmod was called while the request was
+    /// Shows as soon as a load completes, unless HideBannerAdmob was called while the request was
     /// pending.
     /// </summary>
     void _bannerView_OnAdLoaded(object sender, System.EventArgs e)
@@ -163,10 +163,10 @@ public class AdmobBannerHelper : BaseView
 
     void RequestBanner()
     {
-        _bannerView.LoadAd(_requestBannerViewAdmod);
+        _bannerView.LoadAd(_requestBannerViewAdmob);
     }
 
-    public void ShowBannerAdmod()
+    public void ShowBannerAdmob()
     {
         IsShowBanner = true;
 
@@ -184,7 +184,7 @@ public class AdmobBannerHelper : BaseView
         }
     }
 
-    public void HideBannerAdmod()
+    public void HideBannerAdmob()
     {
         _bannerView.Hide();
         IsShowBanner = false;

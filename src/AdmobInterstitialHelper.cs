@@ -16,7 +16,7 @@ public class AdmobInterstitialHelper : BaseView
     [SerializeField]
     private string _id;
 
-    private InterstitialAd _interstitialAdmod;
+    private InterstitialAd _interstitialAdmob;
 
     private AdRequest _request;
 
@@ -32,7 +32,7 @@ public class AdmobInterstitialHelper : BaseView
                 throw new System.ApplicationException("Have not Interstitial Id");
             }
 
-            _interstitialAdmod = new InterstitialAd(_id);
+            _interstitialAdmob = new InterstitialAd(_id);
 
             //init request
             if (_isTesting && !string.IsNullOrEmpty(_testDevice))
@@ -57,7 +57,7 @@ public class AdmobInterstitialHelper : BaseView
     {
         base.OnInit();
 
-        _interstitialAdmod.LoadAd(_request);
+        _interstitialAdmob.LoadAd(_request);
     }
 
     protected override void OnAddEvent()
@@ -76,15 +76,15 @@ public class AdmobInterstitialHelper : BaseView
     /// </summary>
     public void Show()
     {
-        if (_interstitialAdmod.IsLoaded())
+        if (_interstitialAdmob.IsLoaded())
         {
-            _interstitialAdmod.Show();
+            _interstitialAdmob.Show();
 
             StartCoroutine(ThreadLoadAd());
         }
         else
         {
-            _interstitialAdmod.LoadAd(_request);
+            _interstitialAdmob.LoadAd(_request);
         }
     }
 
@@ -95,6 +95,6 @@ public class AdmobInterstitialHelper : BaseView
     IEnumerator ThreadLoadAd()
     {
         yield return null;
-        _interstitialAdmod.LoadAd(_request);
+        _interstitialAdmob.LoadAd(_request);
     }
 }

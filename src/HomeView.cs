@@ -48,7 +48,7 @@ public class HomeView : BaseView
 			GooglePlayHelper.Login(null);
         }
 		if(Make7_Model.Instance.IsShowAds())
-			AdmobBannerHelper.Instance.ShowBannerAdmod();
+			AdmobBannerHelper.Instance.ShowBannerAdmob();
 		
 		if(Make7_Model.Instance.IsNotification)
 		{

@@ -31,6 +31,6 @@ public class Make7_RemoveAdsItem : BaseView {
     private void OnPurchaseCompleteHandler(Product product) {
         Make7_Model.Instance.SetPremiumUser();
         gameObject.SetActive(false);
-        AdmobBannerHelper.Instance.HideBannerAdmod();
+        AdmobBannerHelper.Instance.HideBannerAdmob();
     }
 }
