@@ -315,19 +315,19 @@ public class Make7_GroupView : MonoBehaviour
     {
         Make7_Place place = null;
 
-        foreach(Make7_Place i in _places)
+        foreach(Make7_Place candidate in _places)
         {
             // Candidates must be available, empty and within 0.5 by Make7Helper.Distance. Among
             // those, the nearest by Vector3.Distance wins.
-            if (i != null && i.Available && i.IsEmpty() && Make7Helper.Distance(cell.transform.position, i.transform.position) <= 0.5f)
+            if (candidate != null && candidate.Available && candidate.IsEmpty() && Make7Helper.Distance(cell.transform.position, candidate.transform.position) <= 0.5f)
             {
                 if (place == null)
                 {
-                    place = i;
+                    place = candidate;
                 } 
-                else if (Vector3.Distance(i.transform.position,cell.transform.position) < Vector3.Distance(place.transform.position,cell.transform.position))
+                else if (Vector3.Distance(candidate.transform.position,cell.transform.position) < Vector3.Distance(place.transform.position,cell.transform.position))
                 {
-                    place = i;
+                    place = candidate;
                 }
             }
         }
